@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Goal : MonoBehaviour
+{
+	public Ball Ball;
+}

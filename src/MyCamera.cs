@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MyCamera : MonoBehaviour
+{
+	public Ball Ball;
+}

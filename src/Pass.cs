@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Pass : MonoBehaviour
+{
+	public Ball Ball;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Shoot : MonoBehaviour
+{
+	public Ball Ball;
+}
