@@ -409,6 +409,7 @@ public class GameTests
 		var coreGame = Find<CoreGame>();
 		Assert.Same(ball, coreGame.Ball);
 		Assert.Same(ball, PlayerOf(coreGame.players, 2).Ball);
+		Assert.Same(ball, PlayerOf(coreGame.oponents, 2).Ball);
 		Assert.Same(ball, coreGame.GetComponent<MyCamera>().Ball);
 		Assert.All((Goal[])UnityEngine.Object.FindObjectsOfType(typeof(Goal)), goal => Assert.Same(ball, goal.Ball));
 		Assert.Same(ball, Find<Pass>().Ball);
