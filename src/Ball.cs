@@ -106,8 +106,11 @@ public class Ball : Photon.MonoBehaviour
 		//Getting Keyboard attributes
 		fVertical = 0.0f;
 		fHorizontal = 0.0f;
-		fVertical   += joystick.position.y;
-		fHorizontal += joystick.position.x;
+		if (joystick)
+		{
+			fVertical   += joystick.position.y;
+			fHorizontal += joystick.position.x;
+		}
 
 		bPassButton = Input.GetKey(KeyCode.Z) || pressiPhonePassButton || Input.GetButton ("Fire1");
 		bShootButton = Input.GetKey(KeyCode.X) || pressiPhoneShootButton || Input.GetButton ("Fire2");

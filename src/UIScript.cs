@@ -106,6 +106,7 @@ public class UIScript : MonoBehaviour
 	public void Replay()
 	{
 		GameObject.Find("ButtonSound").GetComponent<AudioSource>().Play();
+		AudioListener.volume = GameManager.Instance.Sounds == 2 ? 0 : 1;
 		SceneManager.LoadScene( SceneManager.GetActiveScene().name );
 
         AdsScript.RemoveTopRightBanner();
@@ -115,6 +116,7 @@ public class UIScript : MonoBehaviour
 	public void Home()
 	{
 		GameObject.Find("ButtonSound").GetComponent<AudioSource>().Play();
+		AudioListener.volume = GameManager.Instance.Sounds == 2 ? 0 : 1;
 		SceneManager.LoadScene("Splash");
 
         AdsScript.RemoveTopRightBanner();

@@ -219,10 +219,15 @@ public class GameTests
 	{
 		Load("Football_Match");
 		var coreGame = Find<CoreGame>();
+		Click("Pause_Btn");
 		Click("Replay");
 		Assert.NotSame(coreGame, Find<CoreGame>());
+		Assert.Equal(1, AudioListener.volume);
+		Engine.Frame();
+		Click("Pause_Btn");
 		Click("Home");
 		Assert.Equal("Splash", SceneManager.GetActiveScene().name);
+		Assert.Equal(1, AudioListener.volume);
 		Engine.Frame();
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 	}
@@ -292,6 +297,9 @@ public class GameTests
 		Engine.Frame();
 		Assert.Equal(0.5f, ball.fHorizontal);
 		Assert.Equal(-1, ball.fVertical);
+		ball.joystick = null;
+		Key("Z");
+		Assert.Equal(0, ball.fHorizontal);
 	}
 
 	[Fact]
