@@ -14,7 +14,7 @@ public class ShirtColourSet : MonoBehaviour
 	public Sprite I_France;
 	public Sprite I_EEUU;
 		
-	Renderer rand;
+	Renderer shirtRenderer;
 	
 	
 	public Material Argentina;
@@ -28,49 +28,49 @@ public class ShirtColourSet : MonoBehaviour
 	
 	void Start () 
 	{
-		rand = gameObject.GetComponent<Renderer>();
+		shirtRenderer = gameObject.GetComponent<Renderer>();
 	}
 	
 	void Update () 
 	{
 		if(Canvas_Button.GetComponent<UnityEngine.UI.Image>().sprite == I_Argentina)
 		{
-			rand.material = Argentina;
+			shirtRenderer.material = Argentina;
 		}
 		
 		else if (Canvas_Button.GetComponent<UnityEngine.UI.Image>().sprite == I_Brazil)
 		{
-			rand.material = Brazil;
+			shirtRenderer.material = Brazil;
 		}
 		
 		else if (Canvas_Button.GetComponent<UnityEngine.UI.Image>().sprite == I_Spain)
 		{
-			rand.material = Spain;
+			shirtRenderer.material = Spain;
 		}
 		
 		else if (Canvas_Button.GetComponent<UnityEngine.UI.Image>().sprite == I_England)
 		{
-			rand.material = England;
+			shirtRenderer.material = England;
 		}
 		
 		else if (Canvas_Button.GetComponent<UnityEngine.UI.Image>().sprite == I_Italy)
 		{
-			rand.material = Italy;
+			shirtRenderer.material = Italy;
 		}
 		
 		else if (Canvas_Button.GetComponent<UnityEngine.UI.Image>().sprite == I_Germany)
 		{
-			rand.material = Germany;
+			shirtRenderer.material = Germany;
 		}
 		
 		else if (Canvas_Button.GetComponent<UnityEngine.UI.Image>().sprite == I_France)
 		{
-			rand.material = France;
+			shirtRenderer.material = France;
 		}
 		
 		else if (Canvas_Button.GetComponent<UnityEngine.UI.Image>().sprite == I_EEUU)
 		{
-			rand.material = EEUU;
+			shirtRenderer.material = EEUU;
 		}
 	}
 }
