@@ -141,7 +141,7 @@ public class Ball : Photon.MonoBehaviour
 		if (coreGame.GetState() == CoreGame.InGameState.TRAINING)
 		{
 			inputPlayer = coreGame.players[0];
-			blobPlayerSelected.transform.position = new Vector3 (inputPlayer.transform.position.x, inputPlayer.transform.position.y + 0.1f, inputPlayer.transform.transform.position.z);
+			blobPlayerSelected.transform.position = new Vector3 (inputPlayer.transform.position.x, inputPlayer.transform.position.y + 0.1f, inputPlayer.transform.position.z);
 
 		}
 		if (coreGame.GetState () == CoreGame.InGameState.PLAYING) 
@@ -311,7 +311,7 @@ public class Ball : Photon.MonoBehaviour
 
 	public void SetOtherOwnerNull()
 	{
-		photonView.RPC ("RPCSetOtherOwnerNull", PhotonTargets.Others, new object[]{});
+		photonView.RPC ("RPCSetOtherOwnerNull", PhotonTargets.Others);
 	}
 
 	[PunRPC]
@@ -346,8 +346,7 @@ public class Ball : Photon.MonoBehaviour
 	
 	public void SetTime()
 	{
-		float _time = coreGame.scorerTime.timeMatch;
-		photonView.RPC ("RPCSetTime", PhotonTargets.All, _time);
+		photonView.RPC ("RPCSetTime", PhotonTargets.All, coreGame.scorerTime.timeMatch);
 	}
 	
 	[PunRPC]
