@@ -304,9 +304,9 @@ public class Ball : Photon.MonoBehaviour
 	}
 
 	[PunRPC]
-	void ChangeOwnerBallPhoton(int owner)
+	void ChangeOwnerBallPhoton(int ownerViewID)
 	{
-		photonView.viewID = owner;
+		photonView.viewID = ownerViewID;
 	}
 
 	public void SetOtherOwnerNull()
